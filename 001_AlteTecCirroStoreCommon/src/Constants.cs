@@ -596,6 +596,11 @@ namespace AlteTec.CirroStore.Common
         Failed = 4,
         Aborting = 5,
         Aborted = 6,
+        // Set by Start and kept for the whole run; Abort kills the running command only in this
+        // state and Aborting.
+        Preparing = 7,
+        // Recorded for a run whose log has no history entry, because the service stopped during it.
+        Interrupted = 8,
     }
 
     /// <summary>
