@@ -38,7 +38,7 @@ namespace AlteTec.CirroStore.Data
             List<string> fileLines = ReadHistoryFile(profileName);
             // This is a substring match, so it relies on the process name and status being next to
             // each other in the "date|process|status" layout.
-            string lastLine = fileLines.LastOrDefault(line => line.Contains(processName + "|" + ProcessStatus.SUCCESSFUL));
+            string lastLine = fileLines.LastOrDefault(line => line.Contains(processName + "|" + ProcessStatus.Succeeded));
             
             if (lastLine != null)
             {
@@ -58,7 +58,7 @@ namespace AlteTec.CirroStore.Data
             {
                 Date = DateTime.MinValue,
                 ProcessName = "Backup",
-                Status = ProcessStatus.NONE
+                Status = ProcessStatus.None
             };
 
             List<string> fileLines = ReadHistoryFile(profileName);
@@ -84,7 +84,7 @@ namespace AlteTec.CirroStore.Data
             {
                 Date = DateTime.MinValue,
                 ProcessName = "None",
-                Status = ProcessStatus.NONE
+                Status = ProcessStatus.None
             };
 
             List<string> fileLines = ReadHistoryFile(profileName);
@@ -133,7 +133,7 @@ namespace AlteTec.CirroStore.Data
                 {
                     Date = DateTime.Now,
                     ProcessName = "Error reading history. See log: " + ex.Message,
-                    Status = ProcessStatus.ERROR
+                    Status = ProcessStatus.Failed
                 };
                 return new ProcessHistory[] { history };
             }
