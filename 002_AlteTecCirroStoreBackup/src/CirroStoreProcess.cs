@@ -90,7 +90,7 @@ namespace AlteTec.CirroStore.Backup
         {
             this.TimeStamp = DateTime.Now;
             this.aborting = false;
-            this.Status = ProcessStatus.Starting;
+            this.Status = ProcessStatus.Initialised;
             this.activeProcess = null;
             this.externalCommandResponseBuilder = new StringBuilder();
         }
@@ -174,8 +174,8 @@ namespace AlteTec.CirroStore.Backup
             logger.Info("START " + this.ProcessName);
 
             // Each instance runs at most once. Restart calls Initialise to return the status to
-            // Starting before calling Start again.
-            if (this.Status != ProcessStatus.Starting)
+            // Initialised before calling Start again.
+            if (this.Status != ProcessStatus.Initialised)
                 throw new Exception(this.ProcessName + " Process has already started and cannot be started again");
             this.Status = ProcessStatus.Preparing;
 
@@ -215,11 +215,11 @@ namespace AlteTec.CirroStore.Backup
             {
                 this.DoProcess();
 
-                this.Status = ProcessStatus.Completed;
+                this.Status = ProcessStatus.Succeeded;
             }
             catch (Exception ex)
             {
-                // Any exception thrown after Abort is reported as Aborted rather than Error,
+                // Any exception thrown after Abort is reported as Aborted rather than Failed,
                 // including the exception raised when a killed command returns false.
                 if (this.aborting)
                 {
@@ -228,7 +228,7 @@ namespace AlteTec.CirroStore.Backup
                 }
                 else
                 {
-                    this.Status = ProcessStatus.Error;
+                    this.Status = ProcessStatus.Failed;
                     logger.ErrorException("Error Running " + this.ProcessName, ex);
                 }
             }
@@ -240,7 +240,7 @@ namespace AlteTec.CirroStore.Backup
 
         /// <summary>
         /// The finally block below runs even if DoCleanup throws. An error during cleanup turns an
-        /// otherwise Completed status into Error before history is recorded.
+        /// otherwise Succeeded status into Failed before history is recorded.
         /// </summary>
         private void RunCleanup()
         {
@@ -250,7 +250,7 @@ namespace AlteTec.CirroStore.Backup
             }
             catch (Exception ex)
             {
-                this.Status = ProcessStatus.Error;
+                this.Status = ProcessStatus.Failed;
                 logger.ErrorException("Error Cleaning Up " + this.ProcessName, ex);
             }
             finally
@@ -302,9 +302,9 @@ namespace AlteTec.CirroStore.Backup
                     // Status only ever becomes Running or Preparing through the worker, and this
                     // file assigns Preparing but never a running state. Anything outside the
                     // listed cases hits the default branch and throws.
-                    case ProcessStatus.Starting:
-                    case ProcessStatus.Completed:
-                    case ProcessStatus.Error:
+                    case ProcessStatus.Initialised:
+                    case ProcessStatus.Succeeded:
+                    case ProcessStatus.Failed:
                     case ProcessStatus.Aborted:
                         logger.Warn(this.ProcessName + " Process is not running and cannot be aborted");
                         break;
