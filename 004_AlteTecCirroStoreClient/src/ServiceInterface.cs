@@ -16,9 +16,12 @@ namespace AlteTec.CirroStore.Client
         /// </summary>
         public static CirroStoreServiceClient NewClient()
         {
-            var binding = new NetNamedPipeBinding();
-            // Must match the pipe address the background service listens on.
-            var address = new EndpointAddress("net.pipe://localhost/CirroStore");
+            // HTTP on the loopback address rather than a named pipe: Mono's WCF (on a Linux host)
+            // rejects NetNamedPipeBinding's buffered channel and resets streamed pipe and TCP
+            // connections after a few clients, while BasicHttpBinding on 127.0.0.1 keeps answering.
+            var binding = new BasicHttpBinding();
+            // Must match the endpoint address in the Server's AlteTec.CirroStore.Server.exe.config.
+            var address = new EndpointAddress("http://127.0.0.1:8732/CirroStore");
             return new CirroStoreServiceClient(binding, address);
         }
     }

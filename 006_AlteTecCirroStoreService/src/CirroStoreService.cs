@@ -119,17 +119,19 @@ namespace AlteTec.CirroStore.Service
 				string profileName = logFileParts[1];
 				string startDate = logFileParts[2];
 				DateTime logDate = DateTime.ParseExact(startDate, "yyyy'-'MM'-'dd'T'HH'-'mm'-'ss", CultureInfo.InvariantCulture, DateTimeStyles.None);
-				ProcessHistory lastItem = HistoryManager.GetLastProcessHistory(processName);
+				//The history is kept per profile, so the profile's last entry is the one to compare with
+				ProcessHistory lastItem = HistoryManager.GetLastProcessHistory(profileName);
 
-				//If the logfile is already in the history file, the process presumably registed something useful
-				if (Util.GetLogFile(lastItem.ProcessName, processName, lastItem.Date) == Path.Combine(Constants.LogArchivesPath, logFile.Name))
+				//If the logfile is already in the profile's history file, the process presumably registed something useful
+				if (Util.GetLogFile(lastItem.ProcessName, profileName, lastItem.Date) == Path.Combine(Constants.LogArchivesPath, logFile.Name))
 					return;
 
-				//If the newest log file isn't in the history, eeek. Let's minimize the damage
+				//If the newest log file isn't in the history, eeek. Let's minimize the damage: report it and
+				//record the process as Interrupted in its profile's history (process name first, then profile)
 				if (globalConfig.AutoSendDiagnostics)
-					DiagnosticsManager.SendDiagnosticInfo(profileName, GetProfileConfig(processName), globalConfig, logDate, ProcessStatus.Interrupted);
+					DiagnosticsManager.SendDiagnosticInfo(processName, GetProfileConfig(profileName), globalConfig, logDate, ProcessStatus.Interrupted);
 
-				HistoryManager.RecordProcessResult(profileName, processName, logDate, ProcessStatus.Interrupted);
+				HistoryManager.RecordProcessResult(processName, profileName, logDate, ProcessStatus.Interrupted);
 			}
 			catch (Exception e)
 			{
@@ -177,7 +179,7 @@ namespace AlteTec.CirroStore.Service
 			if (lastBackup.Date == DateTime.MinValue)
 			{
 				description = "Welcome to CirroStore";
-				return SystemStatus.OK;
+				return SystemStatus.Idle;
 			}
 
 			ProfileConfig config = GetProfileConfig("default");
@@ -215,14 +217,14 @@ namespace AlteTec.CirroStore.Service
 			}
 
 
-			if (config.ScheduleType == ScheduleType.None)
+			if (config.ScheduleType == ScheduleType.Disabled)
 			{
 				description = "Automated Backups Disabled";
 				return SystemStatus.Warning;
 			}
 			
 			description = "System OK";
-			return SystemStatus.OK;
+			return SystemStatus.Idle;
 		}
 
 		/// <summary>
@@ -270,7 +272,7 @@ namespace AlteTec.CirroStore.Service
 		{
 			return activeProcess != null
 				&& activeProcess.IsActive
-				&& activeProcess.Status != ProcessStatus.Success
+				&& activeProcess.Status != ProcessStatus.Succeeded
 				&& activeProcess.Status != ProcessStatus.Aborted
 				&& activeProcess.Status != ProcessStatus.Interrupted;
 		}
@@ -807,7 +809,7 @@ namespace AlteTec.CirroStore.Service
 		}
 		void keyGeneration_ProcessCompleted(object sender, EventArgs e)
 		{
-			if ((sender as CirroStoreProcess).Status == ProcessStatus.Success)
+			if ((sender as CirroStoreProcess).Status == ProcessStatus.Succeeded)
 			{
 				UploadPublicKey();
 			}
@@ -837,7 +839,7 @@ namespace AlteTec.CirroStore.Service
 		}
 		void keyUpload_ProcessCompleted(object sender, EventArgs e)
 		{
-			if ((sender as CirroStoreProcess).Status == ProcessStatus.Success)
+			if ((sender as CirroStoreProcess).Status == ProcessStatus.Succeeded)
 			{
 				globalConfig.KeyUploadDate = DateTime.Now;
 				CommitGlobalConfig();
@@ -934,7 +936,7 @@ namespace AlteTec.CirroStore.Service
 		}
 		void keyValidation_ProcessCompleted(object sender, EventArgs e)
 		{
-			if ((sender as CirroStoreProcess).Status == ProcessStatus.Success)
+			if ((sender as CirroStoreProcess).Status == ProcessStatus.Succeeded)
 			{
 				globalConfig.KeyValidated = true;
 				CommitGlobalConfig();
@@ -964,7 +966,7 @@ namespace AlteTec.CirroStore.Service
 		public void SetDailySchedule(string profile, int[] startHoursOfDay, int stopHourOfDay, bool includeWeekends)
 		{
 			var profileConfig = GetProfileConfig(profile);
-			profileConfig.ScheduleType = ScheduleType.DailySchedule;
+			profileConfig.ScheduleType = ScheduleType.Daily;
 			profileConfig.DailyScheduleHours = startHoursOfDay;
 			profileConfig.DailyScheduleIncludeWeekends = includeWeekends;
 			profileConfig.DailyScheduleStopHour = stopHourOfDay;
@@ -975,7 +977,7 @@ namespace AlteTec.CirroStore.Service
 		public void SetIdleSchedule(string profile, int minutesIdleBeforeBackup, int hoursBetweenBackups)
 		{
 			var profileConfig = GetProfileConfig(profile);
-			profileConfig.ScheduleType = ScheduleType.IdleSchedule;
+			profileConfig.ScheduleType = ScheduleType.WhenIdle;
 			profileConfig.IdleScheduleHoursBetweenBackups = hoursBetweenBackups;
 			profileConfig.IdleScheduleMinutesIdleBeforeBackup = minutesIdleBeforeBackup;
 			CommitProfileConfig(profileConfig);
@@ -985,7 +987,7 @@ namespace AlteTec.CirroStore.Service
 		public void SetFrequentSchedule(string profile, int frequencyInMinutes)
 		{
 			var profileConfig = GetProfileConfig(profile);
-			profileConfig.ScheduleType = ScheduleType.FrequentSchedule;
+			profileConfig.ScheduleType = ScheduleType.Frequently;
 			profileConfig.FrequentScheduleFrequency = frequencyInMinutes;
 			CommitProfileConfig(profileConfig);
 			SchedulingManager.SetFrequentScheduledTask(profile, frequencyInMinutes);
@@ -995,7 +997,7 @@ namespace AlteTec.CirroStore.Service
 		public void SetNoSchedule(string profile)
 		{
 			var profileConfig = GetProfileConfig(profile);
-			profileConfig.ScheduleType = ScheduleType.None;
+			profileConfig.ScheduleType = ScheduleType.Disabled;
 			CommitProfileConfig(profileConfig);
 			SchedulingManager.RemoveScheduledTask(profile);
 		}
@@ -1027,16 +1029,16 @@ namespace AlteTec.CirroStore.Service
 				ProfileConfig config = GetProfileConfig(profileName);
 				switch (config.ScheduleType)
 				{
-					case ScheduleType.DailySchedule:
+					case ScheduleType.Daily:
 						SchedulingManager.SetDailyScheduledTask(profileName, config.DailyScheduleHours, config.DailyScheduleStopHour, config.DailyScheduleIncludeWeekends);
 						break;
-					case ScheduleType.IdleSchedule:
+					case ScheduleType.WhenIdle:
 						SchedulingManager.SetIdleScheduledTask(profileName, config.IdleScheduleMinutesIdleBeforeBackup, config.IdleScheduleHoursBetweenBackups);
 						break;
-					case ScheduleType.FrequentSchedule:
+					case ScheduleType.Frequently:
 						SchedulingManager.SetFrequentScheduledTask(profileName, config.FrequentScheduleFrequency);
 						break;
-					case ScheduleType.None:
+					case ScheduleType.Disabled:
 						SchedulingManager.RemoveScheduledTask(profileName);
 						break;
 				}
