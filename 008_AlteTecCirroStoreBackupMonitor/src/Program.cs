@@ -58,6 +58,24 @@ namespace AlteTec.CirroStore.BackupMonitor
             {
                 return;
             }
+            // Under Mono every other mono process is named "mono-sgen", so the count above sees
+            // only this one; a lock on a file in the install folder, held until exit, finds the
+            // other copy there.
+            try
+            {
+                singleInstanceLock = new System.IO.FileStream("AlteTec.CirroStore.BackupMonitor.lock", System.IO.FileMode.OpenOrCreate,
+                    System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite);
+                singleInstanceLock.Lock(0, 1);
+            }
+            catch(System.IO.IOException)
+            {
+                return;
+            }
+
+            // The service is called from the timer on this thread. Under Mono a WCF call made from a
+            // thread that has the Windows Forms synchronization context waits for work posted back
+            // to that same thread and times out, so none is installed (nothing here needs one).
+            WindowsFormsSynchronizationContext.AutoInstall = false;
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
@@ -94,11 +112,15 @@ namespace AlteTec.CirroStore.BackupMonitor
             Application.Run();
         }
 
+        // Kept open for the whole run: the lock ends with the process.
+        private static System.IO.FileStream singleInstanceLock;
+
         private static void icon_Click(object sender, EventArgs e)
         {
             // Clearing the text makes the next status tick see a difference from lastMessage, so
-            // it shows the current balloon again.
-            icon.Text = null;
+            // it shows the current balloon again. Empty rather than null: Mono's NotifyIcon throws
+            // on a null Text (Windows takes null as empty).
+            icon.Text = "";
         }
 
         private static void animationTimer_Tick(object sender, EventArgs e)
@@ -135,12 +157,12 @@ namespace AlteTec.CirroStore.BackupMonitor
             }
             catch (System.ServiceModel.CommunicationObjectFaultedException)
             {
-                clientStatus = SystemStatus.DataFault;
+                clientStatus = SystemStatus.Offline;
                 lastMessage = "The CirroStore Service is not running";
             }
             catch(Exception ex)
             {
-                clientStatus = SystemStatus.DataFault;
+                clientStatus = SystemStatus.Offline;
                 lastMessage = "Unhandled exception: " + ex.Message;
             }
 
@@ -214,13 +236,13 @@ namespace AlteTec.CirroStore.BackupMonitor
                         toolTipIcon = WarningTrayIcon;
                         break;
 
-                    case SystemStatus.Alert:
+                    case SystemStatus.Error:
                         toolTipTitle = "CirroStore Alert";
                         icon_icon = ToolTipIcon.Error;
                         toolTipIcon = ErrorTrayIcon;
                         break;
 
-                    case SystemStatus.DataFault:
+                    case SystemStatus.Offline:
                         toolTipTitle = "CirroStore Service Offline";
                         icon_icon = ToolTipIcon.Error;
                         toolTipIcon = OfflineTrayIcon;
