@@ -28,7 +28,13 @@ namespace AlteTec.CirroStore.App
             this.watchLogButton = new System.Windows.Forms.Button();
             this.stopButton = new System.Windows.Forms.Button();
             this.isProcessRunningLabel = new System.Windows.Forms.Label();
+            this.createKeysButton = new System.Windows.Forms.Button();
+            this.createKeysSidePanel = new System.Windows.Forms.Panel();
+            this.createKeysLabel = new System.Windows.Forms.Label();
+            this.confirmCreateKeysButton = new System.Windows.Forms.Button();
+            this.cancelCreateKeysButton = new System.Windows.Forms.Button();
             this.createSeedFullPanel.SuspendLayout();
+            this.createKeysSidePanel.SuspendLayout();
             this.createSeedSidePanel.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -186,9 +192,70 @@ namespace AlteTec.CirroStore.App
             this.isProcessRunningLabel.TabIndex = 33;
             this.isProcessRunningLabel.Text = "Is there anything currently running?";
             // 
+            // createKeysButton
+            // 
+            this.createKeysButton.AutoSize = true;
+            this.createKeysButton.Font = new System.Drawing.Font("Microsoft Sans Serif", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
+            this.createKeysButton.Location = new System.Drawing.Point(21, 95);
+            this.createKeysButton.Margin = new System.Windows.Forms.Padding(0);
+            this.createKeysButton.Name = "createKeysButton";
+            this.createKeysButton.Size = new System.Drawing.Size(145, 28);
+            this.createKeysButton.TabIndex = 37;
+            this.createKeysButton.Text = "Regenerate Keys";
+            this.createKeysButton.UseVisualStyleBackColor = true;
+            this.createKeysButton.Click += new System.EventHandler(this.createKeysButton_Click);
+            // 
+            // createKeysSidePanel
+            // 
+            this.createKeysSidePanel.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+            this.createKeysSidePanel.Controls.Add(this.createKeysLabel);
+            this.createKeysSidePanel.Controls.Add(this.cancelCreateKeysButton);
+            this.createKeysSidePanel.Controls.Add(this.confirmCreateKeysButton);
+            this.createKeysSidePanel.Location = new System.Drawing.Point(214, 88);
+            this.createKeysSidePanel.Name = "createKeysSidePanel";
+            this.createKeysSidePanel.Size = new System.Drawing.Size(335, 72);
+            this.createKeysSidePanel.TabIndex = 38;
+            this.createKeysSidePanel.Visible = false;
+            // 
+            // createKeysLabel
+            // 
+            this.createKeysLabel.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+            this.createKeysLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
+            this.createKeysLabel.Location = new System.Drawing.Point(3, 3);
+            this.createKeysLabel.Name = "createKeysLabel";
+            this.createKeysLabel.Size = new System.Drawing.Size(330, 36);
+            this.createKeysLabel.TabIndex = 0;
+            this.createKeysLabel.Text = "A new key replaces the current one and is sent to AlteTec again. Continue?";
+            // 
+            // confirmCreateKeysButton
+            // 
+            this.confirmCreateKeysButton.AutoSize = true;
+            this.confirmCreateKeysButton.Font = new System.Drawing.Font("Microsoft Sans Serif", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
+            this.confirmCreateKeysButton.Location = new System.Drawing.Point(88, 42);
+            this.confirmCreateKeysButton.Name = "confirmCreateKeysButton";
+            this.confirmCreateKeysButton.Size = new System.Drawing.Size(75, 28);
+            this.confirmCreateKeysButton.TabIndex = 1;
+            this.confirmCreateKeysButton.Text = "Yes";
+            this.confirmCreateKeysButton.UseVisualStyleBackColor = true;
+            this.confirmCreateKeysButton.Click += new System.EventHandler(this.confirmCreateKeys_Click);
+            // 
+            // cancelCreateKeysButton
+            // 
+            this.cancelCreateKeysButton.AutoSize = true;
+            this.cancelCreateKeysButton.Font = new System.Drawing.Font("Microsoft Sans Serif", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
+            this.cancelCreateKeysButton.Location = new System.Drawing.Point(169, 42);
+            this.cancelCreateKeysButton.Name = "cancelCreateKeysButton";
+            this.cancelCreateKeysButton.Size = new System.Drawing.Size(75, 28);
+            this.cancelCreateKeysButton.TabIndex = 2;
+            this.cancelCreateKeysButton.Text = "No";
+            this.cancelCreateKeysButton.UseVisualStyleBackColor = true;
+            this.cancelCreateKeysButton.Click += new System.EventHandler(this.cancelCreateKeys_Click);
+            // 
             // AdvancedActionsPage
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
+            this.Controls.Add(this.createKeysButton);
+            this.Controls.Add(this.createKeysSidePanel);
             this.Controls.Add(this.watchLogButton);
             this.Controls.Add(this.stopButton);
             this.Controls.Add(this.isProcessRunningLabel);
@@ -201,6 +268,8 @@ namespace AlteTec.CirroStore.App
             this.createSeedFullPanel.PerformLayout();
             this.createSeedSidePanel.ResumeLayout(false);
             this.createSeedSidePanel.PerformLayout();
+            this.createKeysSidePanel.ResumeLayout(false);
+            this.createKeysSidePanel.PerformLayout();
             this.ResumeLayout(false);
             this.PerformLayout();
         }
@@ -218,5 +287,10 @@ namespace AlteTec.CirroStore.App
         private System.Windows.Forms.Button watchLogButton;
         private System.Windows.Forms.Button stopButton;
         private System.Windows.Forms.Label isProcessRunningLabel;
+        private System.Windows.Forms.Button createKeysButton;
+        private System.Windows.Forms.Panel createKeysSidePanel;
+        private System.Windows.Forms.Label createKeysLabel;
+        private System.Windows.Forms.Button confirmCreateKeysButton;
+        private System.Windows.Forms.Button cancelCreateKeysButton;
     }
 }

@@ -40,9 +40,10 @@ namespace AlteTec.CirroStore.App
             using (CirroStoreServiceClient client = ServiceInterface.NewClient())
             {
                 var process = client.HasActiveProcess();
-                // Seeding is only offered while no process is active, and Stop and Monitor
-                // Progress are only offered while one is.
-                createSeedFullPanel.Enabled = !process;
+                // Seeding and new keys are only offered while no process is active and no key
+                // confirmation shows, and Stop and Monitor Progress are only offered while one is.
+                createSeedFullPanel.Enabled = !process && !createKeysSidePanel.Visible;
+                createKeysButton.Enabled = !process && !createKeysSidePanel.Visible;
                 watchLogButton.Enabled = process;
                 stopButton.Enabled = process;
                 
@@ -145,6 +146,15 @@ namespace AlteTec.CirroStore.App
             createSeedButton.Enabled = true;
         }
 
+        private void createKeysButton_Click(object sender, EventArgs e)
+        {
+            // Seeding stays disabled while the confirmation shows, until Yes or No puts it back.
+            createKeysSidePanel.Visible = true;
+            createKeysButton.Enabled = false;
+            createSeedFullPanel.Enabled = false;
+            confirmCreateKeysButton.Select();
+        }
+
         private void confirmCreateKeys_Click(object sender, EventArgs e)
         {
             try
@@ -169,12 +179,16 @@ namespace AlteTec.CirroStore.App
             {
 
                 // The panel is re-enabled whether key generation succeeded or failed.
+                createKeysSidePanel.Visible = false;
+                createKeysButton.Enabled = true;
                 createSeedFullPanel.Enabled = true;
             }
         }
 
         private void cancelCreateKeys_Click(object sender, EventArgs e)
         {
+            createKeysSidePanel.Visible = false;
+            createKeysButton.Enabled = true;
             createSeedFullPanel.Enabled = true;
         }
 
@@ -192,15 +206,15 @@ namespace AlteTec.CirroStore.App
                 ProcessStatus processStatus = client.GetActiveProcessStatus();
                 string processName = client.GetActiveProcessName();
                 
-                // Running and Idle get a plain confirmation, and Abort warns that cleanup will be
-                // cut short.
+                // Running and Preparing get a plain confirmation, and Aborting warns that cleanup
+                // will be cut short.
                 switch (processStatus)
                 {
                     case ProcessStatus.Running:
-                    case ProcessStatus.Idle:
+                    case ProcessStatus.Preparing:
                         message = "Are you sure you want to stop the " + processName;;
                         break;
-                    case ProcessStatus.Abort:
+                    case ProcessStatus.Aborting:
                         // We've already aborted this process but we're hanging around trying to "put things right"
                         // This prevents us overwriting the current process and stepping on other's toes
                         message = "The " + processName + " is already stopping. Clicking 'Yes' will stop the post " + processName + " cleanup. Are you sure you want to do this?";

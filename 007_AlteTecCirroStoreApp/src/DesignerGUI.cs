@@ -63,7 +63,8 @@ namespace AlteTec.CirroStore.App
             try
             {
                 // Each wizard runs only when its check fails. Cancelling one calls
-                // Application.Exit.
+                // Application.Exit, and nothing after it may run: under Mono another dialog or the
+                // refresh timer started after Application.Exit keeps the program running unseen.
                 using (CirroStoreServiceClient Client = ServiceInterface.NewClient())
                 {
                     // Check to see if we need to do the quick install
@@ -72,7 +73,14 @@ namespace AlteTec.CirroStore.App
                         // Do Quick Install...
                         EasyConfigWizardForm wizard = new EasyConfigWizardForm("default");
                         if (wizard.ShowDialog() != DialogResult.OK)
+                        {
                             Application.Exit();
+                            return;
+                        }
+
+                        // A new user has no key yet; the service uploads and validates it once
+                        // made.
+                        DoKeyGeneration();
                     }
 
                     // Check to see if we need to do the profile to folder conversion
@@ -81,21 +89,25 @@ namespace AlteTec.CirroStore.App
                         // Do Folder Config Upgrade...
                         FolderConfigUpgradeWizardForm wizard = new FolderConfigUpgradeWizardForm("default");
                         if (wizard.ShowDialog() != DialogResult.OK)
+                        {
                             Application.Exit();
+                            return;
+                        }
                     }
                 }
             }
-            catch (CommunicationObjectFaultedException)
+            catch (Exception fault) when (CouldNotConnect(fault))
             {
                 MessageBox.Show("Could not connect to the local CirroStore service, please ensure it is running and restart the application.");
                 Application.Exit();
-
+                return;
             }
             catch (Exception fault)
             {
                 MessageBox.Show("Unexpected Error: " + fault.Message);
                 logger.FatalException("Unexpected error occurred loading the application", fault);                
                 Application.Exit();
+                return;
             }
 
          
@@ -114,6 +126,16 @@ namespace AlteTec.CirroStore.App
 
         }
 
+
+        /// <summary>
+        /// The failures that mean the service cannot be reached: a faulted channel, or under Mono
+        /// (HTTP) no service listening (EndpointNotFoundException) or a connection it dropped, which
+        /// arrives unwrapped (WebException or IOException).
+        /// </summary>
+        private static bool CouldNotConnect(Exception fault)
+        {
+            return fault is CommunicationException || fault is System.Net.WebException || fault is System.IO.IOException;
+        }
 
         private void DoKeyGeneration()
         {
@@ -206,10 +228,11 @@ namespace AlteTec.CirroStore.App
                         editablePage.RefreshPage();
                 }
             }
-            catch (CommunicationObjectFaultedException)
+            catch (Exception fault) when (CouldNotConnect(fault))
             {
-                // The timer is stopped before the modal box because a WinForms timer keeps ticking
-                // inside its message loop and would stack more dialogs.
+                // As in DesignerGUI_Load, any failure to reach the service. The timer is stopped
+                // before the modal box because a WinForms timer keeps ticking inside its message
+                // loop and would stack more dialogs.
                 refreshTimer.Stop();
 
                 MessageBox.Show("Could not connect to the local CirroStore service, please ensure it is running and restart the application.");

@@ -22,8 +22,9 @@ namespace AlteTec.CirroStore.App
                 using (var client = Client.ServiceInterface.NewClient())
                 {
                     // Mappings are keyed by volume name, not drive letter, so a volume remounted
-                    // under another letter reuses its saved credentials.
-                    var map = networkMappings.FirstOrDefault(m => m.VolumeName == volume) ?? new Common.NetworkMapping();
+                    // under another letter reuses its saved credentials. NetworkMapping is a struct, so
+                    // with no saved mapping FirstOrDefault gives a new, empty one.
+                    var map = networkMappings.FirstOrDefault(m => m.VolumeName == volume);
                     map.LocalDrive = drive;
                     map.VolumeName = volume;
                     map.NetworkPath = Common.Util.GetPathOfMappedDrive(drive);

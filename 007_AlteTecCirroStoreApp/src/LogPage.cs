@@ -254,8 +254,8 @@ namespace AlteTec.CirroStore.App
                             dialogPrompt = "Are you sure you want to stop the " + name;
                             break;
 
-                        case ProcessStatus.Stopping:
-                            // In Stopping, confirming aborts the cleanup that follows the stop,
+                        case ProcessStatus.Aborting:
+                            // In Aborting, confirming aborts the cleanup that follows the stop,
                             // not the operation itself.
                             dialogPrompt = "The " + name + " is already stopping. Clicking 'Yes' will stop the post " + name +
                                            " cleanup. Are you sure you want to do this?";

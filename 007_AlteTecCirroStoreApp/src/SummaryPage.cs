@@ -85,7 +85,7 @@ namespace AlteTec.CirroStore.App
 				string backupStatusImage = "Error";
 				switch (lastBackupHistory.Status)
 				{
-					case ProcessStatus.Success:
+					case ProcessStatus.Succeeded:
 						backupStatusImage = "OK";
 						lastBackupStatus = "The last backup succeeded. ";
 						break;
@@ -93,18 +93,18 @@ namespace AlteTec.CirroStore.App
 						backupStatusImage = "Warning";
 						lastBackupStatus = "The last backup was stopped. ";
 						break;
-					case ProcessStatus.Error:
+					case ProcessStatus.Failed:
 						backupStatusImage = "Error";
 						lastBackupStatus = "The last backup failed. ";
 						break;
-					case ProcessStatus.NoHistory:
+					case ProcessStatus.None:
 						backupStatusImage = "Warning";
 						lastBackupStatus = "No backups have been attempted.";
 						break;
 				}
 
 				// With no history there is no age to report, so only the status text is shown.
-				if (lastBackupHistory.Status != ProcessStatus.NoHistory)
+				if (lastBackupHistory.Status != ProcessStatus.None)
 				{
 					// MinValue stands for "no successful backup yet". It overrides any status icon
 					// with Error, even after a run that succeeded.
@@ -153,7 +153,7 @@ namespace AlteTec.CirroStore.App
 				}
 				// The log button needs a history entry, because the log file name is built from
 				// it.
-				viewLogButton.Enabled = lastBackupHistory.Status != ProcessStatus.NoHistory;
+				viewLogButton.Enabled = lastBackupHistory.Status != ProcessStatus.None;
 				lastBackupResultStatus.ImageKey = backupStatusImage;
 				lastBackupResultLabel.Text = string.Format("{0}{1}", lastBackupStatus, backupAgeMessage);
 
@@ -164,12 +164,12 @@ namespace AlteTec.CirroStore.App
 				ScheduleType scheduleType = client.GetScheduleType("default");
 				switch (scheduleType)
 				{
-					case ScheduleType.NoSchedule:
+					case ScheduleType.Disabled:
 						nextBackupStatus.ImageKey = "Warning";
 						nextBackupLabel.Text = "The automated backup schedule is disabled";
 						break;
-					case ScheduleType.EveryDay:
-					case ScheduleType.Custom:
+					case ScheduleType.Daily:
+					case ScheduleType.Frequently:
 						nextBackupStatus.ImageKey = "OK";
 						var sched = client.GetNextBackupTime("default");
 						string when = sched.Date == DateTime.Today.Date ? "today" : "tomorrow";
@@ -205,15 +205,15 @@ namespace AlteTec.CirroStore.App
 				var completionText = "";
 				var activeProcessStatus = client.GetActiveProcessStatus();
 				var activeProcessName = client.GetActiveProcessName();
-				// Only running, starting or stopping processes get a prompt. Any other status
+				// Only running, preparing or aborting processes get a prompt. Any other status
 				// returns without asking or aborting.
 				switch (activeProcessStatus)
 				{
 					case ProcessStatus.Running:
-					case ProcessStatus.Starting:
+					case ProcessStatus.Preparing:
 						completionText = "Are you sure you want to stop the " + activeProcessName;
 						break;
-					case ProcessStatus.Stopping:
+					case ProcessStatus.Aborting:
 						completionText = "The " + activeProcessName + " is already stopping. " +
 						                 "Clicking 'Yes' will stop the post " + activeProcessName +
 						                 " cleanup. Are you sure you want to do this?";
@@ -248,7 +248,7 @@ namespace AlteTec.CirroStore.App
 				var lastBackupHistory = client.GetLastBackupHistory("default");
 				// History is read again here because it may have changed since the page was last
 				// refreshed.
-				if (lastBackupHistory.Status != ProcessStatus.NoHistory)
+				if (lastBackupHistory.Status != ProcessStatus.None)
 				{
 					var fileName = Util.GetLogFile(lastBackupHistory.ProcessName, "default", lastBackupHistory.Date);
 					if (System.IO.File.Exists(fileName))
