@@ -143,7 +143,7 @@ namespace AlteTec.CirroStore.Tests
         {
             string repo = Path.GetDirectoryName(InstallFolder.Path);
             bool mono = program == "mono";
-            if (mono && Answers())
+            if (mono && InstallFolder.ServiceAnswers())
                 throw new Exception("Another service answers on 127.0.0.1:8732: stop it first.");
             process = Process.Start(new ProcessStartInfo(mono ? "mono" : "python3", mono ? args : "\"" + Path.Combine(repo, program) + "\" " + args)
             {
@@ -157,7 +157,7 @@ namespace AlteTec.CirroStore.Tests
             if (mono)
             {
                 process.StandardError.ReadToEndAsync();
-                for (int i = 0; i < 100 && !process.HasExited && !Answers(); i++)
+                for (int i = 0; i < 100 && !process.HasExited && !InstallFolder.ServiceAnswers(); i++)
                     Thread.Sleep(200);
                 return;
             }
@@ -170,20 +170,6 @@ namespace AlteTec.CirroStore.Tests
                 throw new Exception(program + " did not start: " + line + "\n" + rest);
             }
             process.StandardError.ReadToEndAsync();
-        }
-
-        private static bool Answers()
-        {
-            try
-            {
-                using (var client = ServiceInterface.NewClient())
-                    client.GetVersion();
-                return true;
-            }
-            catch (CommunicationException)
-            {
-                return false;
-            }
         }
 
         public void Dispose()

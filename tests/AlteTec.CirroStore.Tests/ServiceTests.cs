@@ -220,7 +220,7 @@ namespace AlteTec.CirroStore.Tests
 
             public void Start()
             {
-                Assert.False(Answers(), "another service answers on 127.0.0.1:8732");
+                Assert.False(InstallFolder.ServiceAnswers(), "another service answers on 127.0.0.1:8732");
                 var psi = new ProcessStartInfo("mono", "AlteTec.CirroStore.Server.exe -console")
                 {
                     WorkingDirectory = Folder,
@@ -231,7 +231,7 @@ namespace AlteTec.CirroStore.Tests
                 psi.EnvironmentVariables["CIRROSTORE_PROVIDER_ROOT"] = Path.Combine(Folder, "provider");
                 process = Process.Start(psi);
                 process.BeginOutputReadLine();
-                for (int i = 0; i < 100 && !Answers(); i++)
+                for (int i = 0; i < 100 && !InstallFolder.ServiceAnswers(); i++)
                     Thread.Sleep(200);
             }
 
@@ -256,20 +256,6 @@ namespace AlteTec.CirroStore.Tests
                 if (process != null)
                     Kill();
                 Sh(Path.GetTempPath(), "rm -rf '" + Folder + "'");
-            }
-
-            private static bool Answers()
-            {
-                try
-                {
-                    using (var client = ServiceInterface.NewClient())
-                        client.GetVersion();
-                    return true;
-                }
-                catch (CommunicationException)
-                {
-                    return false;
-                }
             }
         }
     }
