@@ -39,8 +39,7 @@ namespace AlteTec.CirroStore.Tests
 
         public void Sh(string command)
         {
-            using (var p = Process.Start(new ProcessStartInfo("bash", "-c '" + command.Replace("'", "'\\''") + "'") { WorkingDirectory = Root, UseShellExecute = false }))
-                p.WaitForExit();
+            InstallFolder.Sh(Root, command);
         }
 
         /// <summary>Runs f with the install folder copy as working folder.</summary>

@@ -57,7 +57,7 @@ namespace AlteTec.CirroStore.Tests
             using (var temp = new TempFolder())
             {
                 // As in the install folder: the backslash names the code uses are links into config/.ssh.
-                Sh(temp.Path, "mkdir -p config/.ssh logs/archives && ssh-keygen -q -N '' -f config/.ssh/sshkey"
+                InstallFolder.Sh(temp.Path, "mkdir -p config/.ssh logs/archives && ssh-keygen -q -N '' -f config/.ssh/sshkey"
                     + " && ln -s config/.ssh/sshkey 'config\\.ssh\\sshkey' && ln -s config/.ssh/sshkey.pub 'config\\.ssh\\sshkey.pub'");
                 string privateKey = File.ReadAllText("config/.ssh/sshkey"), publicKey = File.ReadAllText("config/.ssh/sshkey.pub");
                 string keysFile = Path.Combine(temp.Path, "keys.xml");
@@ -115,7 +115,7 @@ namespace AlteTec.CirroStore.Tests
             using (var server = new ServerCopy())
             {
                 string source = Path.Combine(server.Folder, "source");
-                Sh(server.Folder, "mkdir -p source provider/tester/daily && echo hello > source/a.txt"
+                InstallFolder.Sh(server.Folder, "mkdir -p source provider/tester/daily && echo hello > source/a.txt"
                     + " && ssh-keygen -q -N '' -f config/.ssh/sshkey && cp config/.ssh/sshkey.pub provider/tester/authorized_keys");
                 server.Start();
                 using (var client = ServiceInterface.NewClient())
@@ -197,12 +197,6 @@ namespace AlteTec.CirroStore.Tests
             return ProcessStatus.None;
         }
 
-        private static void Sh(string folder, string command)
-        {
-            using (var p = Process.Start(new ProcessStartInfo("bash", "-c '" + command.Replace("'", "'\\''") + "'") { WorkingDirectory = folder, UseShellExecute = false }))
-                p.WaitForExit();
-        }
-
         /// <summary>
         /// The server (console mode) run from a copy of the install folder without its settings,
         /// history, logs, keys or stand-in provider data.
@@ -214,7 +208,7 @@ namespace AlteTec.CirroStore.Tests
 
             public ServerCopy()
             {
-                Sh(Path.GetTempPath(), "cp -a '" + InstallFolder.Path + "/.' '" + Folder + "' && cd '" + Folder + "' && rm -rf provider logs"
+                InstallFolder.Sh(Path.GetTempPath(), "cp -a '" + InstallFolder.Path + "/.' '" + Folder + "' && cd '" + Folder + "' && rm -rf provider logs"
                     + " config/*.config config/*.profile config/*.v2.history config/scheduled-tasks.xml config/.ssh/sshkey config/.ssh/sshkey.pub");
             }
 
@@ -246,7 +240,7 @@ namespace AlteTec.CirroStore.Tests
             /// <summary>Kills the server and what it started.</summary>
             public void Kill()
             {
-                Sh(Folder, "tree() { echo $1; for c in $(pgrep -P $1); do tree $c; done; }; kill -9 $(tree " + process.Id + ")");
+                InstallFolder.Sh(Folder, "tree() { echo $1; for c in $(pgrep -P $1); do tree $c; done; }; kill -9 $(tree " + process.Id + ")");
                 process.WaitForExit();
                 process = null;
             }
@@ -255,7 +249,7 @@ namespace AlteTec.CirroStore.Tests
             {
                 if (process != null)
                     Kill();
-                Sh(Path.GetTempPath(), "rm -rf '" + Folder + "'");
+                InstallFolder.Sh(Path.GetTempPath(), "rm -rf '" + Folder + "'");
             }
         }
     }
