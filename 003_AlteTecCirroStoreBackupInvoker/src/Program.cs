@@ -36,9 +36,10 @@ namespace AlteTec.CirroStore.BackupInvoker {
                     }
                 }
             }
-            catch (CommunicationObjectFaultedException)
+            catch (Exception ex) when (ex is CommunicationObjectFaultedException || ex is EndpointNotFoundException)
             {
-                // A faulted channel is taken to mean the service is not running.
+                // A faulted channel, or under Mono (HTTP) no service listening, is taken to mean the
+                // service is not running.
                 Console.Error.WriteLine(
                     "Unable to contact CirroStore service, please ensure it is running and try again");
                 return -1;

@@ -52,14 +52,14 @@ namespace AlteTec.CirroStore.App
 			this.introLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
 			this.introLabel.Location = new System.Drawing.Point(15, 15);
 			this.introLabel.Name = "introLabel";
-			this.introLabel.Size = new System.Drawing.Size(390, 40);
+			this.introLabel.Size = new System.Drawing.Size(390, 60);
 			this.introLabel.TabIndex = 0;
 			// 
 			// destinationComboBox
 			// 
 			this.destinationComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.destinationComboBox.Font = new System.Drawing.Font("Microsoft Sans Serif", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
-			this.destinationComboBox.Location = new System.Drawing.Point(15, 60);
+			this.destinationComboBox.Location = new System.Drawing.Point(15, 80);
 			this.destinationComboBox.Name = "destinationComboBox";
 			this.destinationComboBox.Size = new System.Drawing.Size(390, 26);
 			this.destinationComboBox.TabIndex = 1;
@@ -71,7 +71,7 @@ namespace AlteTec.CirroStore.App
 			this.okButton.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.okButton.Enabled = false;
 			this.okButton.Font = new System.Drawing.Font("Microsoft Sans Serif", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
-			this.okButton.Location = new System.Drawing.Point(249, 100);
+			this.okButton.Location = new System.Drawing.Point(249, 120);
 			this.okButton.Name = "okButton";
 			this.okButton.Size = new System.Drawing.Size(75, 28);
 			this.okButton.TabIndex = 2;
@@ -83,7 +83,7 @@ namespace AlteTec.CirroStore.App
 			this.cancelButton.AutoSize = true;
 			this.cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 			this.cancelButton.Font = new System.Drawing.Font("Microsoft Sans Serif", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
-			this.cancelButton.Location = new System.Drawing.Point(330, 100);
+			this.cancelButton.Location = new System.Drawing.Point(330, 120);
 			this.cancelButton.Name = "cancelButton";
 			this.cancelButton.Size = new System.Drawing.Size(75, 28);
 			this.cancelButton.TabIndex = 3;
@@ -95,7 +95,7 @@ namespace AlteTec.CirroStore.App
 			this.AcceptButton = this.okButton;
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
 			this.CancelButton = this.cancelButton;
-			this.ClientSize = new System.Drawing.Size(420, 143);
+			this.ClientSize = new System.Drawing.Size(420, 163);
 			this.Controls.Add(this.introLabel);
 			this.Controls.Add(this.destinationComboBox);
 			this.Controls.Add(this.okButton);

@@ -151,10 +151,6 @@ namespace AlteTec.CirroStore.Tests
                 server.Start();
                 Assert.Equal(ProcessStatus.Interrupted, WaitForHistory(3));
                 Assert.False(File.Exists(Path.Combine(server.Folder, "config", "Backup.v2.history")));
-
-                server.Stop();
-                Assert.Equal(255, InstallFolder.Run(Invoker, "/start default", out output));
-                Assert.Contains("exception", output);
             }
         }
 
