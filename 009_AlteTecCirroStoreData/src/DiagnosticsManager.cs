@@ -120,7 +120,8 @@ namespace AlteTec.CirroStore.Data
 
                 SmtpClient client = new SmtpClient(global.SmtpServer, global.SmtpPort);
                 // Credentials are set only when both the username and the encrypted password are
-                // present; otherwise the client's default credentials apply.
+                // present, and then sent only over an encrypted (STARTTLS) connection; otherwise the
+                // client's default credentials apply.
                 if (!string.IsNullOrWhiteSpace(global.SmtpUsername) && !string.IsNullOrWhiteSpace(global.SmtpEncryptedPassword))
                 {
                     System.Net.NetworkCredential SMTPUserInfo
@@ -128,8 +129,12 @@ namespace AlteTec.CirroStore.Data
                                                             Util.DecryptString(global.SmtpEncryptedPassword));
                     client.UseDefaultCredentials = false;
                     client.Credentials = SMTPUserInfo;
+                    client.EnableSsl = true;
                 }
-                client.Send(email);
+                // Disposing the message also disposes the attachment and its stream.
+                using (email)
+                using (client)
+                    client.Send(email);
                 logger.Info("Finished sending diagnostics information to AlteTec");
             }
             catch (Exception ex)
@@ -237,8 +242,11 @@ namespace AlteTec.CirroStore.Data
                         = new System.Net.NetworkCredential(username, password);
                     client.UseDefaultCredentials = false;
                     client.Credentials = SMTPUserInfo;
+                    client.EnableSsl = true;
                 }
-                client.Send(email);
+                using (email)
+                using (client)
+                    client.Send(email);
 
                 response = string.Format("Test email sent to \"{0}\" and AlteTec. Please be aware that this could take a few minutes to arrive.",
                     global.EmailAddress);

@@ -106,7 +106,8 @@ namespace AlteTec.CirroStore.Data
             {
                 foreach (FileSystemWatcher watcher in watchers)
                 {
-                    watcher.Dispose();
+                    if (watcher != null)
+                        watcher.Dispose();
                 }
             }
 
@@ -120,7 +121,7 @@ namespace AlteTec.CirroStore.Data
                 try
                 {
                     // If a folder disappears between the Exists check and this call, its slot
-                    // stays null. Enable and Disable would then throw on it.
+                    // stays null. Enable, Disable and the next rebuild pass over it.
                     watchers[i] = new FileSystemWatcher(this.actualFoldersBeingMonitored[i]); 
                     watchers[i].IncludeSubdirectories = true;
 
@@ -212,7 +213,8 @@ namespace AlteTec.CirroStore.Data
                 {
                     foreach (FileSystemWatcher watcher in watchers)
                     {
-                        watcher.EnableRaisingEvents = false;
+                        if (watcher != null)
+                            watcher.EnableRaisingEvents = false;
                     }
                 }
 
@@ -237,7 +239,8 @@ namespace AlteTec.CirroStore.Data
                 {
                     foreach (FileSystemWatcher watcher in watchers)
                     {
-                        watcher.EnableRaisingEvents = true;
+                        if (watcher != null)
+                            watcher.EnableRaisingEvents = true;
                     }
                 }
                 // Checks every 60 s for folders that have appeared, such as network shares mounted

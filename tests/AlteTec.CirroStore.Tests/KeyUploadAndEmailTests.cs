@@ -90,7 +90,12 @@ namespace AlteTec.CirroStore.Tests
         {
             var global = new GlobalConfig { UserName = "tester", EmailAddress = "tester@example.org" };
             using (MailServer())
+            {
                 Assert.StartsWith("Test email sent to \"tester@example.org\"", DiagnosticsManager.SendTestEmail(global, "127.0.0.1", port, "", ""));
+                // A user name and password go only over an encrypted connection, which the stand-in lacks.
+                Assert.StartsWith("Test email could not be sent to tester@example.org.", DiagnosticsManager.SendTestEmail(global, "127.0.0.1", port, "tester", "secret"));
+            }
+            Assert.False(File.Exists(Path.Combine(mail, "2.eml")));
             string received = File.ReadAllText(Path.Combine(mail, "1.eml"));
             Assert.Contains("Subject: CirroStore Test Email", received);
             Assert.Contains("To: cs-test@backupvendor.example, tester@example.org", received);
