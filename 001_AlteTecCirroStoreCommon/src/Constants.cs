@@ -263,7 +263,7 @@ namespace AlteTec.CirroStore.Common
               @"--modify-window=2 " +                       // Two second time window
               @"--itemize-changes " +
               @"--rsh=""cygwin\bin\ssh.exe -p 422 -i config\.ssh\sshkey -o UserKnownHostsFile=config\.ssh\known_hosts"" "
-              + @"""%CS_BACKUP_SOURCE%\"" "
+              + @"""%CS_BACKUP_SOURCE%\\"" "
               + @"""%CS_USERNAME%@backup.provider.example::daily""";
 
         /// <summary>

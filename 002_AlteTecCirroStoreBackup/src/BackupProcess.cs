@@ -226,10 +226,10 @@ namespace AlteTec.CirroStore.Backup
 
             Directory.CreateDirectory(Path.Combine(tempFolder, destination));
 
-            // The source ends in a backslash, which becomes a trailing slash, so the contents of
-            // the temp folder are sent rather than the folder itself. No --delete is used, so
-            // existing remote data is untouched.
-            String args = @"--recursive --times --protect-args --partial-dir=.rsync-partial --filter ""P .rsync-partial"" --modify-window=2 --itemize-changes --rsh=""cygwin\bin\ssh.exe -p 422 -i config\.ssh\sshkey -o UserKnownHostsFile=config\.ssh\known_hosts"" ""%CS_BACKUP_SOURCE%\"" ""%CS_USERNAME%@backup.example::daily""";
+            // The source ends in a backslash, doubled so it does not escape the closing quote, which
+            // becomes a trailing slash, so the contents of the temp folder are sent rather than the
+            // folder itself. No --delete is used, so existing remote data is untouched.
+            String args = @"--recursive --times --protect-args --partial-dir=.rsync-partial --filter ""P .rsync-partial"" --modify-window=2 --itemize-changes --rsh=""cygwin\bin\ssh.exe -p 422 -i config\.ssh\sshkey -o UserKnownHostsFile=config\.ssh\known_hosts"" ""%CS_BACKUP_SOURCE%\\"" ""%CS_USERNAME%@backup.example::daily""";
 
             args = args.Replace("%CS_USERNAME%", Global.UserName);
             args = args.Replace("%CS_BACKUP_SOURCE%", tempFolder);
