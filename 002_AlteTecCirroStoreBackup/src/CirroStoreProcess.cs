@@ -60,7 +60,8 @@ namespace AlteTec.CirroStore.Backup
 
         /// <summary>
         /// Cleared at the start of each external command, so it only holds the output of the latest
-        /// command. Lines from both stdout and stderr are appended in the order they arrive.
+        /// command. Lines from both stdout and stderr are appended in the order they arrive, under a
+        /// lock on the builder, as the two streams are read on separate threads.
         /// </summary>
         protected StringBuilder externalCommandResponseBuilder;
 
@@ -167,16 +168,15 @@ namespace AlteTec.CirroStore.Backup
         #region Process Control
         public void Start()
         {
-            // Loggers are configured before the status check, so a rejected second Start still
-            // adds targets. Those targets are not removed on that path.
+            // Each instance runs at most once. Restart calls Initialise to return the status to
+            // Initialised before calling Start again. The check comes before the loggers are
+            // configured, so a rejected second Start adds no targets.
+            if (this.Status != ProcessStatus.Initialised)
+                throw new Exception(this.ProcessName + " Process has already started and cannot be started again");
+
             this.ConfigureLoggers();
 
             logger.Info("START " + this.ProcessName);
-
-            // Each instance runs at most once. Restart calls Initialise to return the status to
-            // Initialised before calling Start again.
-            if (this.Status != ProcessStatus.Initialised)
-                throw new Exception(this.ProcessName + " Process has already started and cannot be started again");
             this.Status = ProcessStatus.Preparing;
 
             // Runs synchronously, so a failed preparation throws back to the caller. RunCleanup
@@ -204,6 +204,7 @@ namespace AlteTec.CirroStore.Backup
             catch (Exception ex)
             {
                 logger.ErrorException("Error Starting " + this.ProcessName, ex);
+                this.Status = ProcessStatus.Failed;
                 this.RunCleanup();
                 throw;
             }
@@ -313,23 +314,23 @@ namespace AlteTec.CirroStore.Backup
                     case ProcessStatus.Aborting:
                         if (this.activeProcess != null)
                             Util.KillProcessTree(this.activeProcess);
+                        // Only a running process becomes Aborting; a later RunProcess outcome
+                        // overwrites it.
+                        this.Status = ProcessStatus.Aborting;
                         break;
 
                     default:
                         logger.Fatal("System Error: Unknown Status Detected during Abortion");
                         throw new Exception("System Error: Unknown Status Detected during Abortion");
                 }
-                // Set even when the process was not running. A later RunProcess outcome overwrites
-                // it.
-                this.Status = ProcessStatus.Aborting;
             }
         }
         #endregion  
 
         #region Restart
         /// <summary>
-        /// Waits at most 30 s for the old run. If that run is still alive, the instance is
-        /// reinitialised anyway and a second worker thread starts on the same state.
+        /// Waits at most 30 s for the old run. If that run is still alive, it is left to finish and
+        /// no second run starts on the same state.
         /// </summary>
         public void Restart()
         {
@@ -340,7 +341,10 @@ namespace AlteTec.CirroStore.Backup
                 this.WaitUntilFinished(30000);
 
                 if (this.IsActive)
+                {
                     logger.Warn("Timed out waiting for " + this.ProcessName + " process to finish");
+                    return;
+                }
             }
 
             this.Initialise();
@@ -370,7 +374,8 @@ namespace AlteTec.CirroStore.Backup
             if (e.Data != null)
             {
                 logger.Info(e.Data);
-                this.externalCommandResponseBuilder.AppendLine(e.Data);
+                lock (this.externalCommandResponseBuilder)
+                    this.externalCommandResponseBuilder.AppendLine(e.Data);
             }
         }
 
@@ -379,7 +384,8 @@ namespace AlteTec.CirroStore.Backup
             if (e.Data != null)
             {
                 logger.Error(e.Data);
-                this.externalCommandResponseBuilder.AppendLine(e.Data);
+                lock (this.externalCommandResponseBuilder)
+                    this.externalCommandResponseBuilder.AppendLine(e.Data);
             }
         }
 
@@ -429,6 +435,10 @@ namespace AlteTec.CirroStore.Backup
 
                         logger.Info(commandName + ": Executing command line: " + psi.FileName + " " + psi.Arguments);
 
+                        // The previous command's or attempt's process has exited; it is released
+                        // before the next one takes its place.
+                        if (this.activeProcess != null)
+                            this.activeProcess.Dispose();
                         this.activeProcess = new Process();
                         this.activeProcess.StartInfo = psi;
                         this.activeProcess.OutputDataReceived += OutputDataReceived;
@@ -451,14 +461,16 @@ namespace AlteTec.CirroStore.Backup
                             {
                                 // Only the "Rsync" command name gets a 10-minute back-off between
                                 // attempts, as 600 one-second sleeps. Other commands retry
-                                // immediately. The lock is held throughout, so Abort blocks until
-                                // the sleep ends.
+                                // immediately. The lock is released while sleeping so Abort can
+                                // enter, and an abort ends the sleep.
                                 if (commandName.Equals("Rsync"))
                                 {
                                     logger.Warn(commandName + " sleeping {0} minutes before retry", 10);
                                     int sleepCount = 10 * 60;
-                                    while (--sleepCount >= 0)
+                                    Monitor.Exit(abortLock);
+                                    while (--sleepCount >= 0 && !this.aborting)
                                         Thread.Sleep(1000);
+                                    Monitor.Enter(abortLock);
                                 }
                                 logger.Warn(commandName + " Retrying...");
                             }

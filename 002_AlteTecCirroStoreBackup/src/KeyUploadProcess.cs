@@ -36,6 +36,7 @@ namespace AlteTec.CirroStore.Backup
 			var client = new AccountServiceReference.AccountServiceSoapClient(binding, endpoint);
 
 			var response = client.SetPublicKey(Global.UserName, publicKey);
+			client.Close();
 
 			// Any reply that does not start with "ok" counts as failure and stops the process.
 			if (response.StartsWith("ok"))

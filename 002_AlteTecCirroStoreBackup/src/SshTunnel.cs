@@ -20,7 +20,7 @@ namespace AlteTec.CirroStore.Backup
 			logger.Info("SSH: Opening Secure Connection to AlteTec");
 			ProcessStartInfo psi = new ProcessStartInfo();
 			psi.FileName = @"cygwin\bin\ssh.exe";
-			psi.Arguments = Util.ConvertWindowsPathsToCygwinPaths(@"-fN -L 873:localhost:422 files.provider.example -i config\.ssh\sshkey -o UserKnownHostsFile=config\.ssh\known_hosts");
+			psi.Arguments = Util.ConvertWindowsPathsToCygwinPaths(@"-N -L 873:localhost:422 files.provider.example -i config\.ssh\sshkey -o UserKnownHostsFile=config\.ssh\known_hosts");
 			psi.CreateNoWindow = true;
 			psi.RedirectStandardError = true;
 			psi.RedirectStandardOutput = true;
@@ -45,9 +45,10 @@ namespace AlteTec.CirroStore.Backup
 
 		public void Dispose()
 		{
-			// Kill throws if the process has already exited, so Close and Dispose would then not
-			// run.
-			sshProcess.Kill();
+			// ssh runs in the foreground (no -f), so the started process is the tunnel and Kill
+			// ends it. Kill throws if the process has already exited, so it is skipped then.
+			if (!sshProcess.HasExited)
+				sshProcess.Kill();
 			sshProcess.Close();
 			sshProcess.Dispose();
 		}

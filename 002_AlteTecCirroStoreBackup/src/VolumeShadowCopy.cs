@@ -43,10 +43,11 @@ namespace AlteTec.CirroStore.Backup
 			}
 
 			var implementation = VssUtils.LoadImplementation();
-			var backupComponents = implementation.CreateVssBackupComponents();
-
-			// don't attempt to use shadow copy on network drives as this will cause issues.
-			return !Util.NetworkDrives.Contains(volume) && backupComponents.IsVolumeSupported(volume);
+			using (var backupComponents = implementation.CreateVssBackupComponents())
+			{
+				// don't attempt to use shadow copy on network drives as this will cause issues.
+				return !Util.NetworkDrives.Contains(volume) && backupComponents.IsVolumeSupported(volume);
+			}
 		}
 
 		public VolumeShadowCopy(string[] volumes)
@@ -140,6 +141,8 @@ namespace AlteTec.CirroStore.Backup
 					}
 					catch (Exception ex)
 					{
+						// The caller gets no object to dispose, so the snapshot set goes now.
+						this.Dispose();
 						throw new Exception("Error exposing snapshot " + volumes[i] + " to " + shadowCopyLocalFolder + " : " + ex.Message, ex);
 					}
 					VolumeMappings[volumes[i]] = path;
@@ -157,6 +160,7 @@ namespace AlteTec.CirroStore.Backup
 					if (!DefineDosDevice(0, driveMapping, snapshotProperties.SnapshotDeviceObject))
 					{
 						var exception = new Win32Exception();
+						this.Dispose();
 						throw new Exception("Error mapping shadow volume to drive: " + exception.Message);
 					}
 					VolumeMappings[volumes[i]] = driveMapping + "\\";

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using AlteTec.CirroStore.Backup;
 using AlteTec.CirroStore.Common;
 using AlteTec.CirroStore.Data;
@@ -121,6 +122,11 @@ namespace AlteTec.CirroStore.Tests
             File.Delete(Path.Combine(source, "a.txt"));
             Assert.Equal(ProcessStatus.Succeeded, f.Run(new BackupProcess(profile, f.Global)));
             Assert.False(File.Exists(f.Server("Local Disk", source.TrimStart('/'), "a.txt")));
+
+            // A missing script fails the start, and the history says so.
+            profile.PreScriptFile = "missing.sh";
+            Assert.ThrowsAny<Exception>(() => f.Run(new BackupProcess(profile, f.Global)));
+            Assert.Equal(ProcessStatus.Failed, f.In(() => HistoryManager.GetLastProcessHistory("backup").Status));
         }
 
         [Fact]
@@ -216,6 +222,37 @@ namespace AlteTec.CirroStore.Tests
             var watch = Stopwatch.StartNew();
             Assert.Equal(ProcessStatus.Aborted, f.Run(backup, () => { Thread.Sleep(3000); backup.Abort("test"); }));
             Assert.True(watch.Elapsed < TimeSpan.FromSeconds(30));
+        }
+
+        [Fact]
+        public void AbortInTheRsyncRetryPauseReturnsAtOnce()
+        {
+            f.RegisterKey(OtherKey);
+            var backup = new BackupProcess(f.Profile("retry", f.MakeFolder("retry", "r.txt")), f.Global);
+            string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs", "active.txt");
+            Assert.Equal(ProcessStatus.Aborted, f.Run(backup, () =>
+            {
+                for (int i = 0; i < 300 && !(File.Exists(log) && File.ReadAllText(log).Contains("before retry")); i++)
+                    Thread.Sleep(100);
+                Assert.True(Task.Run(() => backup.Abort("test")).Wait(10000));
+            }));
+        }
+
+        [Fact]
+        public void RestartLeavesARunThatOutlivesTheWaitToFinishAlone()
+        {
+            var profile = f.Profile("restart", f.MakeFolder("restart", "r.txt"));
+            profile.PreScriptFile = "long-pre.sh";
+            profile.PostScriptFile = "long-post.sh";
+            f.Sh("cd install/config/scripts && printf '#!/bin/sh\\nsleep 60\\n' > long-pre.sh && printf '#!/bin/sh\\nsleep 34\\n' > long-post.sh && chmod +x long-pre.sh long-post.sh");
+            var backup = new BackupProcess(profile, f.Global);
+            Assert.Equal(ProcessStatus.Aborted, f.Run(backup, () =>
+            {
+                Thread.Sleep(2000);
+                // The abort kills the pre-script; the forced post-script then runs past the 30 s wait.
+                backup.Restart();
+                Assert.Equal(ProcessStatus.Aborting, backup.Status);
+            }));
         }
 
         [Theory]
