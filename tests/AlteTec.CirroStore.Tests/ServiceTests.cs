@@ -127,6 +127,9 @@ namespace AlteTec.CirroStore.Tests
                 Assert.Equal(0, InstallFolder.Run(Invoker, "/start default", out output));
                 Assert.Equal(ProcessStatus.Succeeded, WaitForHistory(1));
                 Assert.Single(Directory.GetFiles(Path.Combine(server.Folder, "provider"), "a.txt", SearchOption.AllDirectories));
+                // A restart after a completed run records nothing more for it.
+                server.Stop();
+                server.Start();
 
                 // A file that takes a minute at 100 KB/s makes a long backup.
                 var big = new byte[6000000];
@@ -197,7 +200,7 @@ namespace AlteTec.CirroStore.Tests
         /// The server (console mode) run from a copy of the install folder without its settings,
         /// history, logs, keys or stand-in provider data.
         /// </summary>
-        private sealed class ServerCopy : IDisposable
+        internal sealed class ServerCopy : IDisposable
         {
             public readonly string Folder = Path.Combine(Path.GetTempPath(), "cs-server-" + Guid.NewGuid().ToString("N"));
             private Process process;
