@@ -58,7 +58,10 @@ namespace AlteTec.CirroStore.App
 
                                 // Cancelling returns false and leaves networkMappings unchanged.
                                 if (result != System.Windows.Forms.DialogResult.OK)
+                                {
+                                    form.Dispose();
                                     return false;
+                                }
 
                                 map.Username = form.Username;
                                 map.Password = form.Password;
@@ -75,6 +78,7 @@ namespace AlteTec.CirroStore.App
                                 // the last attempt failed.
                                 form.Error = error;
                             } while (!string.IsNullOrWhiteSpace(error));
+                            form.Dispose();
                         }
                     }
 

@@ -504,6 +504,7 @@ namespace AlteTec.CirroStore.App
 
                 Cursor.Current = Cursors.Default;
             }
+            folderDialog.Dispose();
         }
     }
 }

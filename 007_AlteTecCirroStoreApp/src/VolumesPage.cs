@@ -292,6 +292,7 @@ namespace AlteTec.CirroStore.App
 							logger.FatalException("Unexpected error occurred in service", ex);
 						}
 					}
+					form.Dispose();
 
 					// The list is reloaded even when the dialog was cancelled.
 					EnterPage();
@@ -350,6 +351,7 @@ namespace AlteTec.CirroStore.App
 							logger.FatalException("Unexpected error occurred saving configuration data", ex);
 						}
 					}
+					form.Dispose();
 				}
 			}
 			finally

@@ -4,6 +4,8 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
+using System.Threading;
+using System.Windows.Forms;
 using AlteTec.CirroStore.Client.RemoteService;
 using AlteTec.CirroStore.Common;
 using Xunit;
@@ -11,8 +13,8 @@ using Xunit;
 namespace AlteTec.CirroStore.Tests
 {
     /// <summary>
-    /// The control panel's page rules. The pages are WinForms controls, used here through dynamic
-    /// so that this project needs no System.Windows.Forms reference; they need a display (xvfb-run).
+    /// The control panel's start and page rules. The pages are WinForms controls, used here through
+    /// dynamic; they need a display (xvfb-run).
     /// </summary>
     public class AppTests
     {
@@ -58,6 +60,36 @@ namespace AlteTec.CirroStore.Tests
         static bool HasUnsavedChanges(object page)
         {
             return (bool)page.GetType().GetMethod("HasUnsavedChanges", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, null);
+        }
+
+        [Fact]
+        public void CancellingTheQuickInstallOfANewUserClosesTheControlPanel()
+        {
+            using (var server = new ServiceTests.ServerCopy())
+            {
+                server.Start();
+                var shown = new List<string>();
+                var ui = new Thread(() =>
+                {
+                    WindowsFormsSynchronizationContext.AutoInstall = false;
+                    // Cancels each dialog the control panel shows.
+                    var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                    timer.Tick += (s, e) =>
+                    {
+                        foreach (Form form in Application.OpenForms.Cast<Form>().Where(form => form.Modal).ToList())
+                        {
+                            shown.Add(form.GetType().Name);
+                            form.DialogResult = DialogResult.Cancel;
+                        }
+                    };
+                    timer.Start();
+                    Application.Run((Form)NewPage("DesignerGUI"));
+                }) { IsBackground = true };
+                ui.SetApartmentState(ApartmentState.STA);
+                ui.Start();
+                Assert.True(ui.Join(60000));
+                Assert.Equal(new[] { "EasyConfigWizardForm" }, shown.Distinct());
+            }
         }
 
         [Fact]
