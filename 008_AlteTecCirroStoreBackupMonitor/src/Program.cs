@@ -275,9 +275,10 @@ namespace AlteTec.CirroStore.BackupMonitor
 
         private static void startStopBackupMenuItem_Click(object sender, EventArgs e)
         {
-            using (var client = ServiceInterface.NewClient())
+            // The client is made and disposed inside the try, as disposing a faulted client throws.
+            try
             {
-                try
+                using (var client = ServiceInterface.NewClient())
                 {
                     // One menu item toggles: it starts the "default" backup when nothing is
                     // active, otherwise it aborts the active process.
@@ -290,14 +291,14 @@ namespace AlteTec.CirroStore.BackupMonitor
                         client.AbortActiveProcess("Process stopped by user");
                     }
                 }
-                catch (System.ServiceModel.CommunicationObjectFaultedException)
-                {
-                    icon.ShowBalloonTip(5000, "Error", "Unable to contact CirroStore service, please ensure it is running and try again", ToolTipIcon.Error);
-                }
-                catch (Exception ex)
-                {
-                    icon.ShowBalloonTip(5000, "Error", "Unhandled exception: " + ex.Message, ToolTipIcon.Error);
-                }
+            }
+            catch (System.ServiceModel.CommunicationObjectFaultedException)
+            {
+                icon.ShowBalloonTip(5000, "Error", "Unable to contact CirroStore service, please ensure it is running and try again", ToolTipIcon.Error);
+            }
+            catch (Exception ex)
+            {
+                icon.ShowBalloonTip(5000, "Error", "Unhandled exception: " + ex.Message, ToolTipIcon.Error);
             }
         }
 
